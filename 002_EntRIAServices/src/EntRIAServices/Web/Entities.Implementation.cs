@@ -5,7 +5,6 @@ namespace EntRIAServices.Web
     using System.Linq;
     using System.ServiceModel;
     using System.ServiceModel.DomainServices.Client;
-    using System.ServiceModel.DomainServices.Client.ApplicationServices;
     using Entities;
     
     
