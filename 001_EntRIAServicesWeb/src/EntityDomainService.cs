@@ -9,6 +9,8 @@ namespace EntRIAServices.Web
     // Exposes the Zips query using the DBData context.
     public partial class EntityDomainService : DomainService
     {
+        private readonly DBData _context;
+
         /// <summary>
         /// Returning IQueryable rather than a list lets RIA Services apply the client's filter,
         /// sort and paging to the query, so the database does the work instead of this method.
@@ -18,9 +20,9 @@ namespace EntRIAServices.Web
             return _context.Zips.AsQueryable();
         }
         /// <summary>
-        /// The Entity Framework connection string must name the csdl, ssdl and msl model files;
-        /// MultipleActiveResultSets lets several readers stay open on one connection.
+        /// The Entity Framework connection string must name the csdl, ssdl and msl model files, embedded
+        /// in this assembly; the SQLite database is DBData.db in the data directory that the start sets.
         /// </summary>
-        public EntityDomainService() => _context = new DBData("metadata=C:\\Users\\Owner\\Documents\\Visual Studio 2010\\Projects\\BasicDataViewer\\BasicDataViewer\\bin\\DBData.csdl|C:\\Users\\Owner\\Documents\\Visual Studio 2010\\Projects\\BasicDataViewer\\BasicDataViewer\\bin\\DBData.ssdl|C:\\Users\\Owner\\Documents\\Visual Studio 2010\\Projects\\BasicDataViewer\\BasicDataViewer\\bin\\DBData.msl;provider=System.Data.SqlClient;provider connection string='Data Source=SERVER\\DB_NAME;Initial Catalog=YOUR_DATABASE_NAME;User ID=YOUR_DB_LOGIN;Password=YOUR_DB_PWD;MultipleActiveResultSets=True'");
+        public EntityDomainService() => _context = new DBData("metadata=res://*/DBData.csdl|res://*/DBData.ssdl|res://*/DBData.msl;provider=System.Data.SQLite;provider connection string='Data Source=|DataDirectory|DBData.db'");
     }
 }
