@@ -37,14 +37,14 @@ namespace Entities
                 // no validation and does not mark the entity as modified.
                 if ((_city != value))
                 {
-                    this.OncityChanging(value);
+                    this.OnCityChanging(value);
                     this.RaiseDataMemberChanging("City");
                     // Validation runs before the field is written, so a value rejected by
                     // validation leaves the old city in place.
                     this.ValidateProperty("City", value);
                     _city = value;
                     this.RaiseDataMemberChanged("City");
-                    this.OncityChanged();
+                    this.OnCityChanged();
                 }
             }
         }
@@ -60,12 +60,12 @@ namespace Entities
             {
                 if ((_county != value))
                 {
-                    this.OncountyChanging(value);
+                    this.OnCountyChanging(value);
                     this.RaiseDataMemberChanging("County");
                     this.ValidateProperty("County", value);
                     _county = value;
                     this.RaiseDataMemberChanged("County");
-                    this.OncountyChanged();
+                    this.OnCountyChanged();
                 }
             }
         }
@@ -81,12 +81,12 @@ namespace Entities
             {
                 if ((_state != value))
                 {
-                    this.OnstateChanging(value);
+                    this.OnStateChanging(value);
                     this.RaiseDataMemberChanging("State");
                     this.ValidateProperty("State", value);
                     _state = value;
                     this.RaiseDataMemberChanged("State");
-                    this.OnstateChanged();
+                    this.OnStateChanged();
                 }
             }
         }
@@ -102,12 +102,12 @@ namespace Entities
             {
                 if ((_taxRate != value))
                 {
-                    this.OntaxRateChanging(value);
+                    this.OnTaxRateChanging(value);
                     this.RaiseDataMemberChanging("TaxRate");
                     this.ValidateProperty("TaxRate", value);
                     _taxRate = value;
                     this.RaiseDataMemberChanged("TaxRate");
-                    this.OntaxRateChanged();
+                    this.OnTaxRateChanged();
                 }
             }
         }
@@ -168,14 +168,14 @@ namespace Entities
         
         #region Extensibility Method Definitions
 
-        partial void OncityChanging(string value);
-        partial void OncityChanged();
-        partial void OncountyChanging(string value);
-        partial void OncountyChanged();
-        partial void OnstateChanging(string value);
-        partial void OnstateChanged();
-        partial void OntaxRateChanging(decimal value);
-        partial void OntaxRateChanged();
+        partial void OnCityChanging(string value);
+        partial void OnCityChanged();
+        partial void OnCountyChanging(string value);
+        partial void OnCountyChanged();
+        partial void OnStateChanging(string value);
+        partial void OnStateChanged();
+        partial void OnTaxRateChanging(decimal value);
+        partial void OnTaxRateChanged();
         partial void OntstampChanging(byte[] value);
         partial void OntstampChanged();
         partial void OnZipCodeChanging(string value);
