@@ -5,13 +5,13 @@ using System.ServiceModel.DomainServices.Client;
 
 namespace Entities
 {
+    /// <summary>
+    /// Zip is a client-side RIA Services entity keyed by ZipCode; each data member setter runs
+    /// the same hook, change-tracking, validation, store, notify sequence.
+    /// </summary>
     [DataContract(Namespace="http://schemas.datacontract.org/2004/07/Entities")]
     public sealed partial class Zip : Entity
     {
-        /// <summary>
-        /// Zip is a client-side RIA Services entity keyed by ZipCode; each data member setter runs
-        /// the same hook, change-tracking, validation, store, notify sequence.
-        /// </summary>
         private string _city;
         private string _county;
         private string _state;
