@@ -52,7 +52,7 @@ namespace System.ServiceModel.DomainServices.Hosting
             var body = new MemoryStream();
             if (query == null || !typeof(IEnumerable).IsAssignableFrom(query.ReturnType))
             {
-                context.Response.StatusCode = 404;
+                context.Response.StatusCode = (int)HttpStatusCode.NotFound;
             }
             else
             {
@@ -67,7 +67,7 @@ namespace System.ServiceModel.DomainServices.Hosting
                 }
                 catch (Exception e)
                 {
-                    context.Response.StatusCode = 500;
+                    context.Response.StatusCode = (int)HttpStatusCode.InternalServerError;
                     body = new MemoryStream(Encoding.UTF8.GetBytes(e.GetBaseException().Message));
                 }
             }
