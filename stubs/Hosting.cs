@@ -15,6 +15,7 @@ namespace System.ServiceModel.DomainServices.Hosting
         private readonly HttpListener _listener = new HttpListener();
         private readonly Type _serviceType;
         private readonly string _servicePath;
+        private volatile bool _closed;
 
         /// <summary>
         /// Serves the queries of serviceType at baseAddress (ending in '/') plus its full name with '.'
@@ -38,7 +39,7 @@ namespace System.ServiceModel.DomainServices.Hosting
                     Answer(_listener.GetContext());
                 }
             }
-            catch (Exception) when (!_listener.IsListening)
+            catch (Exception) when (_closed)
             {
             }
         }
@@ -75,6 +76,10 @@ namespace System.ServiceModel.DomainServices.Hosting
             context.Response.Close();
         }
 
-        public void Dispose() => _listener.Close();
+        public void Dispose()
+        {
+            _closed = true;
+            _listener.Close();
+        }
     }
 }
